@@ -1,4 +1,6 @@
 using System;
+using Torlalor.INSITE.MessageLogger;
+using Torlalor.INSITE.BRIMEZA.FIRSTRuleFileSettings;
 using System.Runtime.InteropServices;
 namespace Torlalor.INSITE.BRIMEZA.FIRSTRuleFileManager
 {
