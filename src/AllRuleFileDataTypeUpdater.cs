@@ -77,11 +77,14 @@ namespace Torlalor.INSITE.BRIMEZA.FIRSTRuleFileManager
         /// <param name="paths"> Input paths.</param>
         public void AddCSVPaths(string paths)
         {
-            // Not forwarded to the registered updaters. CSV paths sent through this class never
-            // reach a CSVFileUpdater, so that call must go to CSVFileUpdater directly.
+            // Forwarded to every registered updater; only CSVFileUpdater acts on CSV paths.
             try
             {
-                
+                int count = _dataTypeList.Count;
+                for(int i=0;i<count;i++)
+                {
+                    _dataTypeList[i].AddCSVPaths(paths);
+                }
             }
             catch(Exception exp)
             {

@@ -89,8 +89,7 @@ namespace Torlalor.INSITE.BRIMEZA.FIRSTRuleFileManager
         public void AddCSVPaths(string paths)
         {
             // This is the only updater whose AddCSVPaths does anything. It takes a string, not the
-            // object that AddPaths takes. The composite does not forward this call, so it has to
-            // be made on this class.
+            // object that AddPaths takes.
             try
             {
                 //Setting the Current data type as a CSV File.
