@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Xml;
-using Torlalor.INSITE.BRIMEZA.FIRSTRuleFileManager;
 using Torlalor.INSITE.BRIMEZA.FIRSTRuleFileSettings;
 using Torlalor.INSITE.MessageLogger;
 using Xunit;
