@@ -30,8 +30,7 @@ namespace Torlalor.INSITE.BRIMEZA.FIRSTRuleFileManager
         #region IRuleFileDataTypeUpdater Members
 
         /// <summary>
-        /// This is the only updater shown that passes the caller's flag through unchanged. The
-        /// others force it to true or to false.
+        /// The caller's flag is passed through unchanged.
         /// </summary>
         public void EnableUpload([MarshalAs(UnmanagedType.U1)]bool enableDataType)
         {

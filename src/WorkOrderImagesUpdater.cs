@@ -5,8 +5,7 @@ using System.Runtime.InteropServices;
 namespace Torlalor.INSITE.BRIMEZA.FIRSTRuleFileManager
 {
     /// <summary>
-    /// Adapter for the "INSITE Work Order" data type. Unlike the other updaters shown, it carries
-    /// no ComVisible or Guid attribute.
+    /// Adapter for the "INSITE Work Order" data type.
     /// </summary>
     public sealed class WorkOrderImagesUpdater : IRuleFileDataTypeUpdater
     {
