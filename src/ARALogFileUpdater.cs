@@ -48,9 +48,8 @@ namespace Torlalor.INSITE.BRIMEZA.FIRSTRuleFileManager
                 //Set the current data type as a ARALog File 
                 this._ruleFileDataSource.RulesFileDataType = "INSITE ARA Log File";
                 //AlwaysEnable in Rules File
-                bool alwaysEnabledInRulesFile = true;
                 //Setting the activationflag and type 
-                this._ruleFileDataSource.EnableDataType(alwaysEnabledInRulesFile);
+                this._ruleFileDataSource.EnableDataType(true);
             }
             catch(Exception exp)
             {
