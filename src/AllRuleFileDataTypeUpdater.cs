@@ -41,9 +41,8 @@ namespace Torlalor.INSITE.BRIMEZA.FIRSTRuleFileManager
             }
             catch(Exception exp)
             {
-                // The failing updater has already logged the exception and closed the unmanaged
-                // log. The same exception is therefore logged again here, including a second
-                // managed 45000 entry.
+                // The failing updater has already logged the exception and closed its log. The
+                // same exception is therefore logged again here, including a second 45000 entry.
                 FirstRuleFileManagerTraceLogger.TryLog(LogCategory.UNMANAGED,exp);
                 FirstRuleFileManagerTraceLogger.CloseLogger(LogCategory.UNMANAGED);
                 FirstRuleFileManagerTraceLogger.TryLog(LogCategory.MANAGED, "45000", exp);
